@@ -47,6 +47,7 @@ namespace Agilent.SA.FixWimaxApplication
 
         #region StateFactory Variable
         IEnumParameter<RadioDevice> m_deviceSelection;
+        IEnumParameter<Enum_CFWiMAX_Mode_PresetProfile> m_presetProfile;
         IEnumParameter<PowRfRangeOptCommandType> m_optAttenMinClip;
         IRelativeAmplitudeParameter m_peakToMeanRatio;
         IBooleanParameter m_calcClimitsFailResult;
@@ -100,6 +101,22 @@ namespace Agilent.SA.FixWimaxApplication
 
             this.m_calcClimitsFailResult = (IBooleanParameter)DDUtil.NullCheck(this.DataDictionary, "Calculate Climits Fail");
             this.MeasurementSwappedEvent += MeasurementSwitched;
+        }
+
+        /// <summary>
+        /// Creates the mode's own parameters, after the parameter sharing is configured.
+        /// </summary>
+        private void InitializeDataObjectByMode()
+        {
+            // Preset profile parameter (channel bandwidth)
+            m_presetProfile = new EnumParameter<Enum_CFWiMAX_Mode_PresetProfile>(true);
+            m_presetProfile.DefaultValue = Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_10MHz;
+            m_presetProfile.Key = "CFWiMAX_Mode_Preset_Profile";
+            m_presetProfile.Value = m_presetProfile.DefaultValue;
+            m_presetProfile.SaveRecallType = (SaveRecallType.Frontpanel | SaveRecallType.Register | SaveRecallType.State);
+            ScpiExtender.SetScpiCommand(m_presetProfile, "[:SENSe]:RADio:STANdard:W16D:PROFile");
+            ScpiExtender.SetScpiQuery(m_presetProfile, "[:SENSe]:RADio:STANdard:W16D:PROFile");
+            this.DataDictionary.Add("CFWiMAX_Mode_Preset_Profile", m_presetProfile);
         }
 
         private void MeasurementSwitched(object sender, EventArgs e)

@@ -79,41 +79,41 @@ namespace Agilent.SA.FixWimaxApplication
         private void Do_PresetProfile_ValueChanged()
         {
             var preset = _dataDictionary.SafeGet<IEnumParameter>("CFWiMAX_Mode_Preset_Profile");
-            if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile125MHz)
+            if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_1_25MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile125MHzReadBack1");     
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile150MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_1_50MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile150MHzReadBack1");
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile175MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_1_75MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile175MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile25MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_2_5MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile25MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile275MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_2_75MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile275MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile3MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_3MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile3MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile35MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_3_5MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile35MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile5MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_5MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile5MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile55MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_5_5MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile55MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile6MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_6MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile6MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile7MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_7MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile7MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile10MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_10MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile10MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile11MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_11MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile11MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile12MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_12MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile12MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile14MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_14MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile14MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile15MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_15MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile15MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile20MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_20MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile20MHzReadBack1"); 
-            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.PresetProfile24MHz)
+            else if ((Enum_CFWiMAX_Mode_PresetProfile)preset.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_24MHz)
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile24MHzReadBack1"); 
             else // preset Proflie 28M
                 m_PresetProfileButton.Readback1 = _res.GetString("PresetProfile28MHzReadBack1"); 

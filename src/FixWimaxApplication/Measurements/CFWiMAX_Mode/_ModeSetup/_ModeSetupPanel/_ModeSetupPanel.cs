@@ -115,75 +115,75 @@ namespace Agilent.SA.FixWimaxApplication
 		{
 			// update displayed label
 			IEnumParameter IParam = _dataDictionary.SafeGet<IEnumParameter>("CFWiMAX_Mode_Preset_Profile");
-			if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P125MHz)
+			if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_1_25MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile125MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P150MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_1_50MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile150MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P175MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_1_75MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile175MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P25MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_2_5MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile25MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P275MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_2_75MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile275MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P3MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_3MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile3MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P35MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_3_5MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile35MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P5MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_5MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile5MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P55MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_5_5MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile55MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P6MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_6MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile6MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P7MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_7MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile7MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P10MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_10MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile10MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P11MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_11MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile11MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P12MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_12MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile12MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P14MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_14MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile14MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P15MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_15MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile15MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P20MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_20MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile20MHzReadBack1");
 			}
-			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.P24MHz)
+			else if ( (Enum_CFWiMAX_Mode_PresetProfile)IParam.Value == Enum_CFWiMAX_Mode_PresetProfile.Enum_CFWiMAX_Mode_PresetProfile_24MHz)
 			{
 				_PresetProfileButton.Readback1 = _res.GetString( "PresetProfile24MHzReadBack1");
 			}
