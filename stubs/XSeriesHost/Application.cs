@@ -40,7 +40,7 @@ namespace Agilent.SA.Plugins.Application
         IApplicationInfo ApplicationInfo { get; }
         IDataDictionary DataDictionary { get; }
         ScpiExtender ScpiExtender { get; }
-        IMeasurement CurrentMeasurement { get; set; }
+        IMeasurement CurrentMeasurement { get; }
         IMeasurement GetMeasurement(string name);
     }
 }
@@ -61,11 +61,9 @@ namespace Agilent.SA.Application
         public MeasurementBase(string name, IApplication application)
         {
             Name = name;
-            Application = application;
         }
 
         public string Name { get; private set; }
-        public IApplication Application { get; private set; }
         public IDataDictionary DataDictionary { get; } = new DataDictionary();
 
         /// Acquires the measurement's traces from the instrument.
