@@ -162,34 +162,35 @@ namespace Keysight.Ccl.Api.UI
 
 namespace Keysight.Ccl.Api.UI.UIAdapters
 {
-    /// Calls the mode's setter delegate with the value of its data element.
-    public class CommandUIAction
+    /// A delegate of the mode's, called with the value of its data element.
+    public abstract class UIAction
     {
-        private readonly Delegate m_action;
-        private readonly DataElement m_element;
+        protected readonly Delegate m_action;
+        protected readonly DataElement m_element;
 
-        public CommandUIAction(Delegate action, object context, DataElement element)
+        protected UIAction(Delegate action, DataElement element)
         {
             m_action = action;
             m_element = element;
         }
 
-        internal void Invoke() { m_action.DynamicInvoke(m_element.Value); }
+        internal abstract void Invoke();
+    }
+
+    /// Calls the mode's setter delegate with the value of its data element.
+    public class CommandUIAction : UIAction
+    {
+        public CommandUIAction(Delegate action, object context, DataElement element) : base(action, element) { }
+
+        internal override void Invoke() { m_action.DynamicInvoke(m_element.Value); }
     }
 
     /// Calls the mode's getter delegate (one out parameter) and puts the result into its data element.
-    public class QueryUIAction
+    public class QueryUIAction : UIAction
     {
-        private readonly Delegate m_action;
-        private readonly DataElement m_element;
+        public QueryUIAction(Delegate action, object context, DataElement element) : base(action, element) { }
 
-        public QueryUIAction(Delegate action, object context, DataElement element)
-        {
-            m_action = action;
-            m_element = element;
-        }
-
-        internal void Invoke()
+        internal override void Invoke()
         {
             object[] args = { null };
             m_action.DynamicInvoke(args);
