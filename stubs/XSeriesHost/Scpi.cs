@@ -78,7 +78,7 @@ namespace Agilent.SA.NumericTypes
 
         public static double CheckRange(double value, double min, double max)
         {
-            if (value < min || value > max)
+            if (!(value >= min && value <= max)) // NaN is out of range too
                 throw new ScpiException(-222);
             return value;
         }

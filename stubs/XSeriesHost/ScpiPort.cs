@@ -52,7 +52,7 @@ namespace Agilent.SA.NBuild.Remote
             using (StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" })
             {
                 string line;
-                while ((line = reader.ReadLine()) != null)
+                while ((line = ReadLine(reader)) != null)
                 {
                     string command = line;
                     try
@@ -67,6 +67,19 @@ namespace Agilent.SA.NBuild.Remote
                         return;
                     }
                 }
+            }
+        }
+
+        /// The client's next line; null when it has closed or reset the connection.
+        private static string ReadLine(StreamReader reader)
+        {
+            try
+            {
+                return reader.ReadLine();
+            }
+            catch (IOException)
+            {
+                return null;
             }
         }
     }

@@ -1,3 +1,9 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Agilent.SA.Measurements.CombinedFixWimax;
 using Xunit;
 
@@ -14,6 +20,39 @@ namespace FixWimaxApplication.Tests
                 Assert.Equal("CFWimax", mode.Scpi(":CONFigure?"));
                 Assert.IsType<CFWimaxViewContainer>(mode.Display.ActiveMeasurementView);
                 Assert.Contains("FixWimax", mode.Scpi("*IDN?"));
+            }
+        }
+
+        /// The program started as the README starts it; a client that resets its connection must not end it.
+        [Fact]
+        public void PortStillAnswersAfterAClientResetsItsConnection()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FixWimaxApplication.exe") + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["XSA_SCPI_PORT"] = port.ToString();
+            using (Process program = Process.Start(start))
+            {
+                try
+                {
+                    Assert.True(program.StandardOutput.ReadLineAsync().Wait(30000)); // "SCPI port: ...", once the port is open
+                    Socket reset = new TcpClient("127.0.0.1", port).Client;
+                    reset.LingerState = new LingerOption(true, 0); // Close() sends a reset
+                    reset.Close();
+                    Thread.Sleep(500);
+                    using (TcpClient client = new TcpClient("127.0.0.1", port))
+                    {
+                        new StreamWriter(client.GetStream()) { AutoFlush = true }.Write("*IDN?\n");
+                        Assert.Contains("FixWimax", new StreamReader(client.GetStream()).ReadLine());
+                    }
+                }
+                finally
+                {
+                    if (!program.HasExited)
+                        program.Kill();
+                }
             }
         }
     }

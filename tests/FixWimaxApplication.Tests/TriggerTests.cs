@@ -54,6 +54,7 @@ namespace FixWimaxApplication.Tests
             {
                 mode.Scpi(":TRIG:CFW:SOUR LINE");
                 Assert.Equal("-222,\"Data out of range\"", mode.ScpiError(":TRIG:DEL 1"));
+                Assert.Equal("-222,\"Data out of range\"", mode.ScpiError(":TRIG:DEL NaN"));
                 Assert.Equal("1E-06", mode.Scpi(":TRIG:DEL?"));
             }
         }

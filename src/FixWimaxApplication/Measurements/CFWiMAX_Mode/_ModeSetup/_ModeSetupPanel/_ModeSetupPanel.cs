@@ -16,7 +16,7 @@ namespace Agilent.SA.FixWimaxApplication
 	public class CFWiMAX_Mode_ModeSetup_PanelInfo : ModeSetupPanelBaseInfo
 	{
 		#region Fields
-		private ResourceManager _res;
+		private ResourceManager _res = new ResourceManager(typeof(CFWiMAX_Mode_ModeSetup_PanelInfo)); // set before the base constructor calls InitializeComponent
 		private IOneOfNBranchSoftKeyInfo _PresetProfileButton;
 		private IBranchSoftKeyInfo _OptimizationButton;
 		private IBranchSoftKeyInfo _MeasConfigButton;
@@ -30,7 +30,6 @@ namespace Agilent.SA.FixWimaxApplication
 		public CFWiMAX_Mode_ModeSetup_PanelInfo( IDataDictionary data, object[] args) : 
 			base( data, args)
 		{
-            _res = new ResourceManager(typeof(CFWiMAX_Mode_ModeSetup_PanelInfo));
 		}
 		#endregion Constructor
 
