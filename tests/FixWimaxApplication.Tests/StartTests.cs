@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using Agilent.SA.Measurements.CombinedFixWimax;
 using Xunit;
 
@@ -27,17 +27,15 @@ namespace FixWimaxApplication.Tests
         [Fact]
         public void PortStillAnswersAfterAClientResetsItsConnection()
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FixWimaxApplication.exe") + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["XSA_SCPI_PORT"] = port.ToString();
+            start.EnvironmentVariables["XSA_SCPI_PORT"] = "0";
             using (Process program = Process.Start(start))
             {
                 try
                 {
-                    Assert.True(program.StandardOutput.ReadLineAsync().Wait(30000)); // "SCPI port: ...", once the port is open
+                    Task<string> opened = program.StandardOutput.ReadLineAsync(); // "SCPI port: 127.0.0.1:<port>", once the port is open
+                    Assert.True(opened.Wait(30000));
+                    int port = int.Parse(opened.Result.Substring(opened.Result.LastIndexOf(':') + 1));
                     Socket reset = new TcpClient("127.0.0.1", port).Client;
                     reset.LingerState = new LingerOption(true, 0); // Close() sends a reset
                     reset.Close();
