@@ -151,10 +151,10 @@ namespace Agilent.SA.FixWimaxApplication
 
             #region DataSource
             m_dataSource = new EnumParameter<DataSourceSoapp>(true);
-            ((ISetting)m_dataSource).Key = "DataSource";
+            m_dataSource.Key = "DataSource";
             m_dataSource.DefaultValue = DataSourceSoapp.ADC_IFPATH;
             m_dataSource.Value = m_dataSource.DefaultValue;
-            ((ISetting)m_dataSource).SaveRecallType = (SaveRecallType.Frontpanel | SaveRecallType.Register | SaveRecallType.State);
+            m_dataSource.SaveRecallType = (SaveRecallType.Frontpanel | SaveRecallType.Register | SaveRecallType.State);
             ScpiExtender.SetScpiCommand(m_dataSource, "[:SENSe]:FEED:DATA");
             ScpiExtender.SetScpiQuery(m_dataSource, "[:SENSe]:FEED:DATA");
             ScpiExtender.SetScpiAlias(m_dataSource, "[:SENSe]:FEED:SOURce", true, true);
@@ -162,10 +162,10 @@ namespace Agilent.SA.FixWimaxApplication
 
             #region Capture Buffer
             m_isCaptureBufferValid = new BooleanParameter();
-            ((ISetting)m_isCaptureBufferValid).Key = "IsCaptureBufferValid";
+            m_isCaptureBufferValid.Key = "IsCaptureBufferValid";
             m_isCaptureBufferValid.DefaultValue = false;
             m_isCaptureBufferValid.Value = m_isCaptureBufferValid.DefaultValue;
-            ((ISetting)m_isCaptureBufferValid).SaveRecallType = SaveRecallType.None;
+            m_isCaptureBufferValid.SaveRecallType = SaveRecallType.None;
 
             m_currentMeasToCaptureBuffer = new ImmediateAction();
             this.DataDictionary.Add("Current Meas To Capture Buffer", m_currentMeasToCaptureBuffer);

@@ -71,7 +71,7 @@ namespace Agilent.SA.FixWimaxApplication
 
         private void On_PresetProfile_ValueChanged(object sender, System.EventArgs e)
         {
-            ControlsHelper.SafeBeginInvoke((Control)this.ParentControl, () => Do_PresetProfile_ValueChanged());
+            ControlsHelper.SafeBeginInvoke(this.ParentControl, () => Do_PresetProfile_ValueChanged());
         }
 
         private delegate void Optimization_ValueChanged_Delegate();

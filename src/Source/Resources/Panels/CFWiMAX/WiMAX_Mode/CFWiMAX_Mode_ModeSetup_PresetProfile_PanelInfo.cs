@@ -323,7 +323,7 @@ namespace Agilent.SA.FixWimaxApplication
         private delegate void PresetProfile_ValueChanged_Delegate();
         private void On_PresetProfile_ValueChanged(object sender, EventArgs e)
         {
-            ControlsHelper.SafeBeginInvoke((Control)base.ParentControl, new MethodInvoker(delegate
+            ControlsHelper.SafeBeginInvoke(this.ParentControl, new MethodInvoker(delegate
             {
                 this.Update_PresetProfile_Collection_SoftKeys();
             }));
