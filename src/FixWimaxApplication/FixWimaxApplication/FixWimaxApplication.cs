@@ -278,8 +278,6 @@ namespace Agilent.SA.FixWimaxApplication
         #region trigger scpi
         private void AddBWCTriggerScpiNode()
         {
-            ScpiNode triggerNode = m_tree.FindNode("TRIGger:SEQuence");
-
             m_triggerDelayDataElement = new TimeDataElement(_TriggerDelayDef, AccuracyFactory.Relative(10), _TriggerDelayMin, _TriggerDelayMax);
             m_triggerDelayDataElement.StepProvider = new LinearSequenceProvider(_TriggerDelayDef); //Default trigger delay step is 1us.
 

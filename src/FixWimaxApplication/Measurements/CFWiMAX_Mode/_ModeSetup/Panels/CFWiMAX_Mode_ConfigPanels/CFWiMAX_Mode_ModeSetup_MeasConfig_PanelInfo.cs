@@ -61,14 +61,12 @@ namespace Agilent.SA.FixWimaxApplication
 		protected override void ConnectEvents()
 		{
 			base.ConnectEvents();
-			IDataDictionary data = _dataDictionary;
 		}
 		
 		/// Disconnect event handlers.
 		protected override void DisconnectEvents()
 		{
 			base.DisconnectEvents();
-			IDataDictionary data = _dataDictionary;
 		}
 		
 		#endregion Event Handling
