@@ -300,10 +300,10 @@ namespace Agilent.SA.FixWimaxApplication
 
             if (_dataDictionary != null)
             {
-                IEnumParameter val = _dataDictionary.SafeGet<IEnumParameter>("CFWiMAX_Mode_Preset_Profile");
-                if (val != null)
+                IEnumParameter preset = _dataDictionary.SafeGet<IEnumParameter>("CFWiMAX_Mode_Preset_Profile");
+                if (preset != null)
                 {
-                    val.ValueChanged += On_PresetProfile_ValueChanged;
+                    preset.ValueChanged += On_PresetProfile_ValueChanged;
                 }
             }
         }
@@ -313,10 +313,10 @@ namespace Agilent.SA.FixWimaxApplication
 
             if (_dataDictionary != null)
             {
-                IEnumParameter val = _dataDictionary.SafeGet<IEnumParameter>("CFWiMAX_Mode_Preset_Profile");
-                if (val != null)
+                IEnumParameter preset = _dataDictionary.SafeGet<IEnumParameter>("CFWiMAX_Mode_Preset_Profile");
+                if (preset != null)
                 {
-                    val.ValueChanged -= On_PresetProfile_ValueChanged;
+                    preset.ValueChanged -= On_PresetProfile_ValueChanged;
                 }
             }
         }
